@@ -44,6 +44,11 @@ namespace JinxMod.Modules
                     // Blocks until the load finishes so the method can return the asset
                     // synchronously.
                     asset = handle.WaitForCompletion();
+                    // A failed load keeps its operation held until it is released.
+                    if (!asset)
+                    {
+                        Addressables.Release(handle);
+                    }
                 }
                 catch (Exception)
                 {

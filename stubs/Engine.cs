@@ -54,6 +54,11 @@ namespace UnityEngine.AddressableAssets
 
             return new AsyncOperationHandle<T>(default(T));
         }
+
+        public static void Release<T>(AsyncOperationHandle<T> handle)
+        {
+            // Nothing is held for an in-memory catalog.
+        }
     }
 }
 
